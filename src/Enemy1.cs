@@ -100,7 +100,7 @@ public class Enemy1 : MonoBehaviour
 
             Vector3 nuevapos= new Vector3(LimitXmin,transform.position.y, transform.position.z);
             transform.position=Vector3.Lerp(transform.position,nuevapos,1f*Time.deltaTime);
-            if(transform.position.x >= LimitXmin)
+            if(transform.position.x <= LimitXmin)
             {
                 x *= -1;
             }
@@ -121,7 +121,7 @@ public class Enemy1 : MonoBehaviour
 
             Vector3 nuevapos= new Vector3(transform.position.x, LimitYmin, transform.position.z);
             transform.position=Vector3.Lerp(transform.position,nuevapos,1f*Time.deltaTime);
-            if(transform.position.y >= LimitYmin)
+            if(transform.position.y <= LimitYmin)
             {
                 y *= -1;
             }

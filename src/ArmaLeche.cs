@@ -168,10 +168,9 @@ public class ArmaLeche : MonoBehaviour
                 }
                 else if (selectedammo == 1 && ammotype2 == 4)
                 {
-                    // In slot 1 the clip is not assigned here, so the sound plays whatever clip
-                    // audioSource already holds.
                     if (Input.GetMouseButtonDown(0))
                     {
+                        audioSource.clip = audioMantequilla;
                         activarAudioMantequilla = true;
                         audioSource.Play();
                         audioSource.loop = true;

@@ -167,4 +167,57 @@ public class WeaponTests : GameTest
         Run(6.1f);
         Assert.False(shot);
     }
+
+    [Fact]
+    public void Butter_spends_a_round_per_step_and_cheese_fires_for_5_s_then_each_hands_back_to_milk()
+    {
+        ship.AddComponent<ArmaChocolatada>().enabled = false;
+        ship.AddComponent<ArmaYogurt>().enabled = false;
+        var butter = ship.AddComponent<ArmaMantequilla>();
+        var cheese = ship.AddComponent<ArmaQueso>();
+        cheese.enabled = arma.enabled = false;
+        butter.mantequilla = Nivel1.Shot("butter", "balaMantequilla");
+        butter.PuntoDeDisparo = cheese.puntodisparo = arma.spawnPoint;
+        ArmaMantequilla.municion = 3;
+        Hold(0.1f, KeyCode.Mouse0);
+        Assert.Equal(3, GameObject.FindGameObjectsWithTag("balaMantequilla").Length);
+        Assert.Equal(0, ArmaMantequilla.municion);
+        Run(1.1f);
+        Assert.True(!butter.enabled && arma.enabled);
+        Run(1.1f);
+
+        arma.enabled = false;
+        cheese.enabled = true;
+        cheese.queso = Nivel1.Shot("cheese", "balaQueso");
+        cheese.cadenciaDisparoLeche = 0.5f;
+        Hold(0.9f, KeyCode.Mouse0);
+        Assert.Equal(new[] { -2f, -2f, 2f, 2f }, GameObject.FindGameObjectsWithTag("balaQueso").Select(q => q.transform.position.x).OrderBy(x => x));
+        Run(4f);
+        Assert.True(cheese.enabled && !arma.enabled);
+        Run(0.2f);
+        Assert.True(!cheese.enabled && arma.enabled);
+    }
+
+    [Fact]
+    public void Butter_grows_as_it_flies_and_cheese_turns_toward_an_enemy_in_its_radius_and_hits_it()
+    {
+        var butter = Nivel1.Shot("butter", "balaMantequilla").AddComponent<Mantequilla>();
+        butter.velocidad = 100; butter.velocidadAumento = 0.1f; butter.tiempoDestruccion = 2;
+        var flying = Object.Instantiate(butter, new Vector3(-100, 0, 0), Quaternion.identity);
+        var enemy = Nivel1.Enemy(new Vector3(30, 0, 30), 100);
+        var cheese = Nivel1.Shot("cheese", "balaQueso").AddComponent<Queso>();
+        cheese.velocidad = 40; cheese.rotacionspeed = 5; cheese.radio = 60;
+        cheese.particulas = Nivel1.Particles("impactoQueso");
+        var homing = Object.Instantiate(cheese, Vector3.zero, Quaternion.identity);
+        Run(0.5f);
+        Assert.Equal(3, flying.transform.localScale.x, 1);
+        Assert.Equal(50, flying.transform.position.z, 0);
+        Assert.True(homing.transform.position.x > 1);
+        Run(1.5f);
+        Assert.False(homing);
+        Assert.Equal(70, enemy.vida);
+        Assert.NotNull(GameObject.Find("impactoQueso(Clone)"));
+        Run(0.1f);
+        Assert.False(flying);
+    }
 }

@@ -71,9 +71,9 @@ public class Enemy4 : MonoBehaviour
         }
         else if (tiempoMov > 2 && tiempoMov < 32)
         {
+            limit();
             rb.velocity = new Vector3(velocidad*x,velocidad*y , rb.velocity.z);
             arma.SetActive(true);
-            limit();
         }
         else if(tiempoMov >32)
         {

@@ -13,7 +13,6 @@ public class BossTests : GameTest
     static GameObject Spawn(string name, string tag = "Untagged") { var p = Engine.Prefab(name); p.tag = tag; return p; }
     static GameObject Hidden(string name) { var g = new GameObject(name); g.SetActive(false); return g; }
     static ParticleSystem Fx(string name) => new GameObject(name).AddComponent<ParticleSystem>();
-    static int Copies(string prefab) => Object.FindObjectsOfType<Transform>().Count(t => t.name == prefab + "(Clone)");
     Vector3 Ship => ship.transform.position;
 
     void Build()

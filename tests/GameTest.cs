@@ -38,6 +38,16 @@ public abstract class GameTest
         foreach (var key in keys) Engine.Release(key);
     }
 
+    /// <summary>Loads a scene and runs the frame in which the load takes effect.</summary>
+    protected static void Load(string scene)
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+        Engine.Step();
+    }
+
+    /// <summary>How many Instantiate copies of the named original exist.</summary>
+    protected static int Copies(string original) => UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == original + "(Clone)");
+
     protected static int Count(string eventLine) => Engine.Events.Count(e => e == eventLine);
 
     protected static T Make<T>(string name, Vector3 position = default) where T : MonoBehaviour, new()

@@ -14,7 +14,6 @@ public class HazardTests : GameTest
         return go;
     }
 
-    static int Live(string name) => Object.FindObjectsOfType<Transform>().Count(t => t.name == name);
 
     static Enemy4 Enemy4(float distanciaZ)
     {
@@ -48,7 +47,7 @@ public class HazardTests : GameTest
         var touched = Enemy4(0);
         Run(0.1f);
         Assert.False(touched);
-        Assert.Equal(1, Live("humo(Clone)"));
+        Assert.Equal(1, Copies("humo"));
     }
 
     [Fact]
@@ -115,8 +114,8 @@ public class HazardTests : GameTest
         Assert.True(shower);
         Run(0.2f);
         Assert.False(shower);
-        Assert.Equal(4, Live("asteroideB(Clone)"));
-        Assert.Equal(shower.cont - 4, Live("asteroideA(Clone)"));
+        Assert.Equal(4, Copies("asteroideB"));
+        Assert.Equal(shower.cont - 4, Copies("asteroideA"));
         var drift = Object.FindObjectsOfType<Rigidbody>().Select(rb => rb.velocity).ToList();
         Assert.All(drift, v => Assert.True(v.x * v.y > 0 && v.z == 0));
         Assert.Contains(drift, v => v.x > 0);
@@ -177,13 +176,13 @@ public class HazardTests : GameTest
         foreach (var e in enemies) e.SetActive(false);
         Make<TutoEnemyActivate>("tuto").objetos = enemies;
         Run(1.9f);
-        Assert.Equal(0, Live("ordenador(Clone)"));
+        Assert.Equal(0, Copies("ordenador"));
         Assert.DoesNotContain(enemies, e => e.activeSelf);
         StaticVariables.tutoenemy = true;
         Run(1);
         Assert.All(enemies, e => Assert.True(e.activeSelf));
         Assert.False(StaticVariables.tutoenemy);
-        Assert.Equal(1, Live("ordenador(Clone)"));
+        Assert.Equal(1, Copies("ordenador"));
         Assert.Equal(new Vector3(5, 0, 100), GameObject.Find("ordenador(Clone)").transform.position);
         Assert.False(spawner);
     }
@@ -209,7 +208,7 @@ public class HazardTests : GameTest
         Assert.False(gen || act);
         Assert.True(spawners.activeSelf);
         var made = GameObject.Find("formacion(Clone)").transform;
-        Assert.Equal(1, Live("formacion(Clone)"));
+        Assert.Equal(1, Copies("formacion"));
         Assert.Equal(new Vector3(0, 0, 300), made.position);
         Assert.Equal(formation.transform.rotation, made.rotation);
     }
@@ -229,10 +228,10 @@ public class HazardTests : GameTest
         Assert.Equal(Vector3.zero, rb.velocity);
         Assert.False(Enemy1.spawBoss);
         Run(16); // 23.9 s: one every 2 s from maxtime + 7 to 22
-        Assert.Equal(8, Live("ordenador(Clone)"));
+        Assert.Equal(8, Copies("ordenador"));
         Assert.True(Enemy1.spawBoss);
         Run(15); // then every second until maxtime + 37
-        Assert.Equal(22, Live("ordenador(Clone)"));
+        Assert.Equal(22, Copies("ordenador"));
         Run(0.5f);
         Assert.False(Enemy1.spawBoss);
         Assert.True(rb.velocity.z > 0);

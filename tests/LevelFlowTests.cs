@@ -18,12 +18,6 @@ public class LevelFlowTests : GameTest
         Engine.RegisterScenes(names.Select(n => (n, builders.FirstOrDefault(b => b.name == n).build)).ToArray());
     }
 
-    static void Load(string scene)
-    {
-        SceneManager.LoadScene(scene);
-        Engine.Step();
-    }
-
     static GameObject Level()
     {
         Nivel1.Sfx();

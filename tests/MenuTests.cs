@@ -13,12 +13,6 @@ public class MenuTests : GameTest
         return go;
     }
 
-    static void Load(string scene)
-    {
-        SceneManager.LoadScene(scene);
-        Engine.Step();
-    }
-
     static float Mixer(AudioMixer mixer, string name) => mixer.GetFloat(name, out float v) ? v : float.NaN;
 
     [Fact]

@@ -20,7 +20,7 @@ namespace UnityEngine
         public bool loop { get; set; }
         public bool isPlaying { get; private set; }
 
-        static void Started(AudioClip clip) => Engine.Record("sound: " + (clip ? clip.name : "(none)"));
+        static void Started(AudioClip clip) => Engine.Record("sound: " + clip.name);
 
         public void PlayOneShot(AudioClip clip)
         {
@@ -28,17 +28,18 @@ namespace UnityEngine
             Started(clip);
         }
 
+        /// <summary>Plays the clip; without a clip nothing plays.</summary>
         public void Play()
         {
             playRequest++;
-            isPlaying = true;
-            Started(clip);
+            isPlaying = clip;
+            if (isPlaying) Started(clip);
         }
 
         public void PlayDelayed(float delay)
         {
             int request = ++playRequest;
-            Engine.After(delay, () => { if (!destroyed && request == playRequest) { isPlaying = true; Started(clip); } });
+            Engine.After(delay, () => { if (!destroyed && request == playRequest && clip) { isPlaying = true; Started(clip); } });
         }
 
         public void Pause() { playRequest++; isPlaying = false; }

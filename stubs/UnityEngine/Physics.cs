@@ -87,13 +87,14 @@ namespace UnityEngine
                 rb.transform.position = rb.transform.position + rb.velocity * dt;
 
             var colliders = Colliders();
+            var bodies = colliders.Select(c => c.AttachedBody).ToList();
             var now = new HashSet<(Collider, Collider)>();
             var messages = new List<Action>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    Rigidbody ra = a.AttachedBody, rb = b.AttachedBody;
+                    Rigidbody ra = bodies[i], rb = bodies[j];
                     if (a.gameObject == b.gameObject || (ra == null && rb == null) || ra == rb || !Overlap(a, b)) continue;
                     now.Add((a, b));
                     bool trigger = a.isTrigger || b.isTrigger;

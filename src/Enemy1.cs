@@ -69,13 +69,13 @@ public class Enemy1 : MonoBehaviour
         }
         else if(TiempoDeHuida>4.5&&TiempoDeHuida<36)
             {
+                limit();
                 // z velocity is kept; the lerp below pulls z toward positionz ahead of the player.
                 rb.velocity = new Vector3(velocidad * x, velocidad * y, rb.velocity.z);
                 Vector3 nuevapos= new Vector3(transform.position.x, transform.position.y, Movement.posicion.z+positionz);
                 Vector3 lerpy = Vector3.Lerp(transform.position,nuevapos,1f*Time.deltaTime);
                 transform.position=lerpy;
                 arma.SetActive(true);
-                limit();
             }
         else if(TiempoDeHuida>36 && TiempoDeHuida<45)
         {

@@ -137,19 +137,36 @@ public class EnemyTests : GameTest
     public void Milking_machine_turns_back_at_each_limit_it_has_passed()
     {
         Nivel1.Camera();
-        var e = Milker(new Vector2(0, 0));
+        var machines = Enumerable.Range(0, 4).Select(_ => Milker(new Vector2(0, 0))).ToArray();
         Run(4.6f);
-        var cases = new (Vector3 at, int x, int y, int x2, int y2)[]
+        var heading = new (int x, int y)[] { (-1, 0), (1, 0), (0, -1), (0, 1) };
+        for (int i = 0; i < 4; i++)
         {
-            (new Vector3(50, 0, 60), 1, 0, -1, 0), (new Vector3(-50, 0, 60), -1, 0, 1, 0),
-            (new Vector3(0, 30, 60), 0, 1, 0, -1), (new Vector3(0, -30, 60), 0, -1, 0, 1),
-            (new Vector3(0, 0, 60), 1, 1, 1, 1),
-        };
-        foreach (var c in cases)
+            var e = machines[i];
+            var at = e.transform.position; // a box of 10 each way around it, the 10 s re-roll still ahead
+            e.LimitXmin = at.x - 10; e.LimitXmax = at.x + 10; e.LimitYmin = at.y - 10; e.LimitYmax = at.y + 10;
+            (e.x, e.y) = heading[i];
+        }
+        // Signed distance past the limit each machine heads for: 0 or more once it reaches it.
+        float Past(int i)
         {
-            e.transform.position = c.at; e.x = c.x; e.y = c.y;
+            var e = machines[i]; var p = e.transform.position;
+            return i switch { 0 => e.LimitXmin - p.x, 1 => p.x - e.LimitXmax, 2 => e.LimitYmin - p.y, _ => p.y - e.LimitYmax };
+        }
+        var reached = new int[4];
+        for (int frame = 1; frame <= 90; frame++)
+        {
             Engine.Step(1f / 60);
-            Assert.Equal((c.x2, c.y2), (e.x, e.y));
+            for (int i = 0; i < 4; i++) if (reached[i] == 0 && Past(i) >= 0) reached[i] = frame;
+        }
+        Assert.DoesNotContain(0, reached);
+        for (int i = 0; i < 4; i++) Assert.InRange(Past(i), -10, -3); // back inside the box, well away from that limit
+
+        var last = Enumerable.Range(0, 4).Select(Past).ToArray();
+        for (int frame = 0; frame < 30; frame++)
+        {
+            Engine.Step(1f / 60);
+            for (int i = 0; i < 4; i++) { Assert.True(Past(i) < last[i]); last[i] = Past(i); }
         }
     }
 

@@ -192,8 +192,7 @@ namespace UnityEngine
 
         /// <summary>An int from min up to but not including max (min when they are equal).</summary>
         public static int Range(int minInclusive, int maxExclusive)
-            => maxExclusive > minInclusive ? generator.Next(minInclusive, maxExclusive)
-             : maxExclusive < minInclusive ? maxExclusive + 1 + generator.Next(minInclusive - maxExclusive) : minInclusive;
+            => maxExclusive > minInclusive ? generator.Next(minInclusive, maxExclusive) : minInclusive;
 
         /// <summary>A float from min to max, both included.</summary>
         public static float Range(float minInclusive, float maxInclusive)

@@ -14,10 +14,9 @@ namespace UnityEngine.UI
 
     public class Slider : MonoBehaviour
     {
-        float min, max = 1, current;
-        public float minValue { get => min; set { min = value; current = Mathf.Clamp(current, min, max); } }
-        public float maxValue { get => max; set { max = value; current = Mathf.Clamp(current, min, max); } }
-        public float value { get => current; set => current = Mathf.Clamp(value, min, max); }
+        float max = 1, current;
+        public float maxValue { get => max; set { max = value; current = Mathf.Clamp(current, 0, max); } }
+        public float value { get => current; set => current = Mathf.Clamp(value, 0, max); }
     }
 
     public class Toggle : MonoBehaviour

@@ -153,13 +153,13 @@ public class EnemyTests : GameTest
             var e = machines[i]; var p = e.transform.position;
             return i switch { 0 => e.LimitXmin - p.x, 1 => p.x - e.LimitXmax, 2 => e.LimitYmin - p.y, _ => p.y - e.LimitYmax };
         }
-        var reached = new int[4];
-        for (int frame = 1; frame <= 90; frame++)
+        var reached = new bool[4];
+        for (int frame = 0; frame < 90; frame++)
         {
             Engine.Step(1f / 60);
-            for (int i = 0; i < 4; i++) if (reached[i] == 0 && Past(i) >= 0) reached[i] = frame;
+            for (int i = 0; i < 4; i++) reached[i] |= Past(i) >= 0;
         }
-        Assert.DoesNotContain(0, reached);
+        Assert.DoesNotContain(false, reached);
         for (int i = 0; i < 4; i++) Assert.InRange(Past(i), -10, -3); // back inside the box, well away from that limit
 
         var last = Enumerable.Range(0, 4).Select(Past).ToArray();

@@ -182,6 +182,7 @@ public class EnemyTests : GameTest
 
         Run(1.9f);
         Assert.Equal(ship.position.z + 80, b.transform.position.z, 3);
+        Assert.InRange(Count("sound: carnicero_embestida"), 1, 2); // started once, not restarted every frame
         Run(0.6f);
         float grown = b.aumentarLinea;
         Run(0.5f);
@@ -197,6 +198,7 @@ public class EnemyTests : GameTest
         Assert.False(b);
         Assert.Equal(1, Count("sound: carnicero_impacto"));
         Assert.Single(Clones("impactoCarnicero"));
+        Assert.InRange(Count("sound: carnicero_embestida"), 2, 5);
     }
 
     [Fact]

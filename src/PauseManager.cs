@@ -36,7 +36,7 @@ public class PauseManager : MonoBehaviour
 
         foreach(AudioSource audio in audioSource)
         {
-            audio.Play();
+            audio.UnPause();
         }
         
         Time.timeScale = 1;
@@ -49,7 +49,7 @@ public class PauseManager : MonoBehaviour
 
         foreach(AudioSource audio in audioSource)
         {
-            audio.Play();
+            audio.UnPause();
         }
 
         // timeScale is global and survives scene loads, so it must be restored before going to the

@@ -101,9 +101,12 @@ public class MenuTests : GameTest
         StaticVariables.level = 2; StaticVariables.RescueVacas = 7; StaticVariables.RescueVacasCheckpoint = 5;
         StaticVariables.RescueVacasRetry = 4; StaticVariables.Checkpoint = true; StaticVariables.nivelterminado = 1;
         PauseManager pause = null;
+        AudioSource stopped = null;
         Engine.RegisterScenes(("menu", null), ("nivel2", () =>
         {
             Nivel1.Sfx();
+            stopped = new GameObject("stopped").AddComponent<AudioSource>();
+            stopped.clip = Nivel1.Clip("stopped");
             Nivel1.Bgm();
             pause = Make<PauseManager>("pauseManager");
             pause.pausa = Panel("pausa");
@@ -120,7 +123,7 @@ public class MenuTests : GameTest
         Assert.True(PauseManager.verificarPausa && pause.pausa.activeSelf);
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(paused, Time.time);
-        Assert.Equal(2, pause.audioSource.Length);
+        Assert.Equal(3, pause.audioSource.Length);
         Assert.All(pause.audioSource, a => Assert.False(a.isPlaying));
 
         pause.Continuar();
@@ -128,7 +131,8 @@ public class MenuTests : GameTest
         Assert.False(PauseManager.verificarPausa || pause.pausa.activeSelf);
         Assert.Equal(1, Time.timeScale);
         Assert.True(bgm.isPlaying);
-        Assert.Equal(2, Count("sound: lv_2B"));
+        Assert.Equal(1, Count("sound: lv_2B")); // resumed, not started again
+        Assert.False(stopped.isPlaying);
 
         Hold(1f / 60, KeyCode.Escape);
         pause.Menu();

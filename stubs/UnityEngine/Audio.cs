@@ -16,6 +16,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         [System.NonSerialized] int playRequest;
+        [System.NonSerialized] bool paused;
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
         public bool isPlaying { get; private set; }
@@ -32,6 +33,7 @@ namespace UnityEngine
         public void Play()
         {
             playRequest++;
+            paused = false;
             isPlaying = clip;
             if (isPlaying) Started(clip);
         }
@@ -42,8 +44,11 @@ namespace UnityEngine
             Engine.After(delay, () => { if (!destroyed && request == playRequest && clip) { isPlaying = true; Started(clip); } });
         }
 
-        public void Pause() { playRequest++; isPlaying = false; }
-        public void Stop() { playRequest++; isPlaying = false; }
+        public void Pause() { playRequest++; paused |= isPlaying; isPlaying = false; }
+
+        /// <summary>Resumes a paused sound; a source that was stopped, or never played, stays silent.</summary>
+        public void UnPause() { isPlaying |= paused; paused = false; }
+        public void Stop() { playRequest++; paused = isPlaying = false; }
     }
 }
 

@@ -13,7 +13,7 @@ public float laserDuration = 1f;     //  Duración del rayo laser en segundos
 // set when the raycast hits nothing.
 Vector3 rayOrigin=playercamera.ViewportToWorldPoint(new Vector3(0.5f,0.5f,0f));RaycastHit hit;
 //Intenta un rayo en la dirección del enemigo
-if(!Physics.Raycast(rayOrigin,LaserRecibidor.position,out hit,gunRange)){laserLine.SetPosition(1,rayOrigin+ LaserRecibidor.position *gunRange);}StartCoroutine(ChargingLaser());StartCoroutine(ShootLaser());StartCoroutine(LaserLazo());}IEnumerator ChargingLaser(){yield return new WaitForSeconds(2f);}IEnumerator ShootLaser(){laserLine.enabled = true;//Mostrar el rayo láser
+if(!Physics.Raycast(rayOrigin,(LaserRecibidor.position-rayOrigin).normalized,out hit,gunRange)){laserLine.SetPosition(1,rayOrigin+ (LaserRecibidor.position-rayOrigin).normalized *gunRange);}StartCoroutine(ChargingLaser());StartCoroutine(ShootLaser());StartCoroutine(LaserLazo());}IEnumerator ChargingLaser(){yield return new WaitForSeconds(2f);}IEnumerator ShootLaser(){laserLine.enabled = true;//Mostrar el rayo láser
 // ChargingLaser, ShootLaser and LaserLazo start in the same frame and run side by side, so the
 // laser shows at once.
 yield return new WaitForSeconds(laserDuration);//Espera durante la duración del rayo láser

@@ -249,6 +249,8 @@ public class EnemyTests : GameTest
         Assert.Equal((0f, 5f, ship.transform.position.z + 70), (go.transform.position.x, go.transform.position.y, go.transform.position.z));
         Assert.True(line.enabled);
         Assert.False(l.EnemyTeleport.emission.enabled);
+        Assert.InRange(Vector3.Distance(line.GetPosition(1), cam.transform.position), 95, 105); // gunRange from the camera,
+        Assert.True(Vector3.Distance(line.GetPosition(1), l.LaserRecibidor.position) < 90); // through LaserRecibidor
         Run(1.3f);
         Assert.True(line.enabled);
         Run(0.2f);

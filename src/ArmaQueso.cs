@@ -15,8 +15,8 @@ public class ArmaQueso : MonoBehaviour
 
     void Update()
     {
-        // Counts time while enabled and never resets, so the switch back to milk happens 5 seconds
-        // after the first enable.
+        // Counts time while enabled and resets at the switch back to milk, so each enable lasts 5
+        // seconds.
         timer += Time.deltaTime;
 
         if (Input.GetMouseButton(0))
@@ -33,6 +33,7 @@ public class ArmaQueso : MonoBehaviour
         
         if(timer > 5f)
         {
+            timer = 0;
             GetComponent<ArmaChocolatada>().enabled = false;
             GetComponent<ArmaLeche>().enabled = true;
             GetComponent<ArmaYogurt>().enabled = false;

@@ -196,6 +196,10 @@ public class WeaponTests : GameTest
         Assert.True(cheese.enabled && !arma.enabled);
         Run(0.2f);
         Assert.True(!cheese.enabled && arma.enabled);
+        arma.enabled = false;
+        cheese.enabled = true; // enabled again, it lasts 5 s again
+        Run(1f);
+        Assert.True(cheese.enabled && !arma.enabled);
     }
 
     [Fact]

@@ -96,6 +96,7 @@ public class cambioAtaques : MonoBehaviour
             {
                 embestir = true;
                 estornudo = false;
+                timerEstornudo = 0;
                 disparoBoss.disparar = false;
                 primeraEmbestida++;
             }
@@ -372,6 +373,7 @@ public class cambioAtaques : MonoBehaviour
         {
             seleccionLadoEmbestida = Random.Range(0, 4);
             timerEmbestida = 0;
+            aumentarLinea = 0;
             embestir = false;
         }
         switch (seleccionLadoEmbestida)
@@ -440,6 +442,7 @@ public class cambioAtaques : MonoBehaviour
         {
             camara.detenerCamara = false;
             this.movimiento.enabled = true;
+            lineRenderer.widthMultiplier = 0;
             // Resetting to 10 stops the side-approach movement until a new charge is chosen.
             seleccionLadoEmbestida = 10;
         }

@@ -213,12 +213,12 @@ public class BossTests : GameTest
     }
 
     [Fact]
-    public void Below_half_health_the_charge_is_forced_and_the_frenzy_runs_33_s_then_hands_back()
+    public void Below_half_health_the_charge_is_forced_over_a_sneeze_and_the_frenzy_runs_33_s_then_hands_back()
     {
         Load();
         cambio.seleccion = 3; // the summon that only a pick below half can choose
-        Fight();
-        Run(0.5f);
+        Pick(1);
+        Run(0.3f); // inside the sneeze's smoke window
         vida.vida1 = 400;
         Run(0.1f);
         Assert.True(camara.detenerCamara);
@@ -246,6 +246,15 @@ public class BossTests : GameTest
         Run(0.2f);
         Assert.False(camara.detenerCamara);
         Assert.True(mov.enabled);
+        var line = boss.GetComponent<LineRenderer>();
+        Assert.Equal(0, line.widthMultiplier); // the warning line is hidden after the charge
+        Assert.Equal(0, Copies("humo")); // the cancelled sneeze puffs no more smoke
+
+        int seed = 0;
+        do Random.InitState(++seed); while (Random.Range(0, 5) != 4);
+        for (int i = 0; i < 120 && cambio.a != 4; i++) { Random.InitState(seed); Engine.Step(1f / 60); }
+        Run(1.9f); // a second charge grows its warning line from the boss again
+        Assert.InRange(boss.transform.position.z - line.GetPosition(1).z, 100, 180);
     }
 
     [Fact]

@@ -90,8 +90,8 @@ public class Enemy1 : MonoBehaviour
     }
 
     /// <summary>
-    /// Eases back toward the box edge instead of snapping, so the direction flips only once it
-    /// actually reaches or passes the limit.
+    /// Eases back toward the box edge instead of snapping, and flips the direction on an axis only
+    /// while it still points out past that limit, so it turns back once.
     /// </summary>
     void limit()
     {
@@ -100,7 +100,7 @@ public class Enemy1 : MonoBehaviour
 
             Vector3 nuevapos= new Vector3(LimitXmin,transform.position.y, transform.position.z);
             transform.position=Vector3.Lerp(transform.position,nuevapos,1f*Time.deltaTime);
-            if(transform.position.x <= LimitXmin)
+            if(x < 0)
             {
                 x *= -1;
             }
@@ -110,7 +110,7 @@ public class Enemy1 : MonoBehaviour
         {
             Vector3 nuevapos= new Vector3(LimitXmax,transform.position.y, transform.position.z);
             transform.position=Vector3.Lerp(transform.position,nuevapos,1f*Time.deltaTime);
-            if(transform.position.x >= LimitXmax)
+            if(x > 0)
             {
                 x *= -1;
             }
@@ -121,7 +121,7 @@ public class Enemy1 : MonoBehaviour
 
             Vector3 nuevapos= new Vector3(transform.position.x, LimitYmin, transform.position.z);
             transform.position=Vector3.Lerp(transform.position,nuevapos,1f*Time.deltaTime);
-            if(transform.position.y <= LimitYmin)
+            if(y < 0)
             {
                 y *= -1;
             }
@@ -131,7 +131,7 @@ public class Enemy1 : MonoBehaviour
         {
             Vector3 nuevapos= new Vector3(transform.position.x, LimitYmax, transform.position.z);
             transform.position=Vector3.Lerp(transform.position,nuevapos,1f*Time.deltaTime);
-            if(transform.position.y >= LimitYmax)
+            if(y > 0)
             {
                 y *= -1;
             }

@@ -168,6 +168,15 @@ public class EnemyTests : GameTest
             Engine.Step(1f / 60);
             for (int i = 0; i < 4; i++) { Assert.True(Past(i) < last[i]); last[i] = Past(i); }
         }
+
+        for (int i = 0; i < 4; i++) // 5 past its limit and heading on out, it turns back once and comes in
+        {
+            var e = machines[i];
+            e.transform.position += new Vector3(heading[i].x, heading[i].y, 0) * (5 - Past(i));
+            (e.x, e.y) = heading[i];
+        }
+        Run(0.75f);
+        for (int i = 0; i < 4; i++) Assert.True(Past(i) < 0);
     }
 
     [Fact]

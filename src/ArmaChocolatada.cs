@@ -36,9 +36,9 @@ public class ArmaChocolatada : MonoBehaviour
             municion -= 1;
         }
 
-        // Runs every frame while ammo is empty, so Espera is scheduled again on each of those
-        // frames until the component is disabled.
-        if (municion <= 0)
+        // Runs every frame while ammo is empty, but schedules Espera only when none is pending,
+        // so none is left over to fire after the component is disabled.
+        if (municion <= 0 && !IsInvoking("Espera"))
         {
             Invoke("Espera", 1);
         }

@@ -24,10 +24,10 @@ public class ArmaMantequilla : MonoBehaviour
             municion--;
             Instantiate(mantequilla, PuntoDeDisparo.transform.position, Quaternion.identity);
         }
-        if(municion <= 0)
+        if(municion <= 0 && !IsInvoking("Espera"))
         {
-            // Queues another Espera on every physics step while empty, until this component
-            // disables itself.
+            // Queues one Espera at a time while empty, so none is left over to fire after this
+            // component disables itself.
             Invoke("Espera", 1f);
         }
     }

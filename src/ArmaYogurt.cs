@@ -25,10 +25,10 @@ public class ArmaYogurt : MonoBehaviour
             municion--;
             cambio *= -1;
         }
-        if(municion <= 0)
+        if(municion <= 0 && !IsInvoking("Espera"))
         {
-            // Called every frame while empty, so many delayed Espera calls pile up until one of
-            // them disables this component.
+            // Called every frame while empty, but only one delayed Espera is pending at a time, so
+            // none is left over to fire after it disables this component.
             Invoke("Espera", 2f);
         }
     }

@@ -22,7 +22,7 @@ namespace UnityEngine
         static AsyncOperation pendingOperation;
         static int pendingOperationScene;
 
-        class Timer { public double due; public int dueFrame = -1; public bool endOfFrame, unscaled, coroutine; public MonoBehaviour owner; public Action action; public Func<bool> ready; public long order; }
+        class Timer { public double due; public int dueFrame = -1; public bool endOfFrame, unscaled, coroutine; public MonoBehaviour owner; public string invoke; public Action action; public Func<bool> ready; public long order; }
         static readonly List<Timer> timers = new List<Timer>();
         static readonly Dictionary<Object, double> destroys = new Dictionary<Object, double>(ReferenceEqualityComparer.Instance);
         static long order;
@@ -121,7 +121,9 @@ namespace UnityEngine
         // ---- timers: Invoke, coroutines, delayed sounds ----
 
         internal static void QueueInvoke(MonoBehaviour owner, string method, float delay)
-            => timers.Add(new Timer { due = Time.time + delay, owner = owner, action = () => Messages.Send(owner, method), order = order++ });
+            => timers.Add(new Timer { due = Time.time + delay, owner = owner, invoke = method, action = () => Messages.Send(owner, method), order = order++ });
+
+        internal static bool IsInvoking(MonoBehaviour owner, string method) => timers.Any(t => ReferenceEquals(t.owner, owner) && t.invoke == method);
 
         internal static void After(float unscaledDelay, Action action)
             => timers.Add(new Timer { due = Time.unscaledTime + unscaledDelay, unscaled = true, action = action, order = order++ });

@@ -27,9 +27,11 @@ public class ScoreSpawner : MonoBehaviour
         maxscore = StaticVariables.RescueVacas;
         StaticVariables.RescueVacas = 0;
         score = 0;
-        // If maxscore is 0, one cow is still spawned, score becomes 1 and the maxscore check never
-        // becomes true.
-        Invoke("SpawnCow", 2f);
+        // With no cow rescued none is spawned, and the score already matches maxscore.
+        if (maxscore > 0)
+        {
+            Invoke("SpawnCow", 2f);
+        }
         scoretext.text = score.ToString();
        
 
@@ -95,14 +97,13 @@ public class ScoreSpawner : MonoBehaviour
         }
         scoretext.rectTransform.localScale = new Vector3(20, 20, 20);
         i = 20;
-        // Starts at 20 with the condition i <= 1, so this loop never runs and the scale jumps
-        // straight back to 1.
-        while (i <= 1f)
+        // Shrinks back from 20 to 1 in steps of 0.01 each frame.
+        while (i >= 1f)
         {
             scoretext.rectTransform.localScale = new Vector3(i, i, i);
             yield return new WaitForEndOfFrame();
 
-            i += 0.01f;
+            i -= 0.01f;
         }
         scoretext.rectTransform.localScale = new Vector3(1, 1, 1);
     }

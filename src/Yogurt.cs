@@ -85,12 +85,12 @@ public class Yogurt : MonoBehaviour {
                 Rigidbody rb2 = personaje2.GetComponent<Rigidbody>();
                 VidaEnemy Vidaenemy = personaje2.GetComponent<VidaEnemy>();
                 VidaBoss VidaBoss = personaje2.GetComponent<VidaBoss>();
+                distancia = Vector3.Distance(transform.position, personaje2.transform.position);
                 if (rb2 != null&&personaje2)
                 {
                     // The raycast result is ignored; it has no effect on the damage.
                     Physics.Raycast(transform.position, personaje2.transform.position-transform.position);
                     Debug.DrawRay(transform.position, personaje2.transform.position - transform.position);
-                    distancia = Vector3.Distance(transform.position, personaje2.transform.position);
                     
                     if (Vidaenemy != null)
                     {
@@ -101,8 +101,7 @@ public class Yogurt : MonoBehaviour {
                     Instantiate(particulas, transform.position, Quaternion.identity);
                     Destroy(gameObject);
                 }
-                // Checked even when rb2 is null; in that case distancia still holds an earlier
-                // value.
+                // Checked even when rb2 is null; distancia was measured to this collider above.
                 if (VidaBoss != null)
                 {
                     VidaBoss.vida1 -= Mathf.FloorToInt(Mathf.Lerp(MaxDaño, MinDaño, (distancia / radio)));

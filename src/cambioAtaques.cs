@@ -138,6 +138,7 @@ public class cambioAtaques : MonoBehaviour
                         if (GameObject.FindGameObjectWithTag("balaPodrida") != null)
                         {
                             atacar = false;
+                            timerEmperador = 0;
                         }
                         else
                         {
@@ -330,9 +331,8 @@ public class cambioAtaques : MonoBehaviour
                 emperador.transform.localScale = Vector3.Lerp(emperador.transform.localScale, guardarEscalaEmperador, 5 * Time.deltaTime);
             }
 
-            // The 0.03 s window aims for one shot, but a slow frame can skip it or a fast one fire
-            // twice.
-            if (timerEmperador > 3 && timerEmperador < 3.03)
+            // One shot, on the frame in which the timer passes 3 s, whatever the frame rate.
+            if (timerEmperador > 3 && timerEmperador - Time.deltaTime <= 3)
             {
                 audioSource.PlayOneShot(sfx_control.emperador_leche_podrida_disparo);
                 Instantiate(Balapodrida, emperador.transform.position, Quaternion.identity);

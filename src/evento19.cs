@@ -32,9 +32,8 @@ public class evento19 : MonoBehaviour
         {
             transform.localScale = Vector3.Lerp(transform.localScale, guardarescala, 2 * Time.deltaTime);
         }
-        // Spawns one shot per frame inside this 0.03 s window. At 60 fps a frame lasts about 0.017
-        // s, so that gives one or two shots.
-        if(timer > 4 && timer < 4.03f)
+        // Spawns one shot, on the frame in which timer passes 4 s, whatever the frame rate.
+        if(timer > 4 && timer - Time.deltaTime <= 4)
         {
             Instantiate(balapodrida, transform.position, Quaternion.identity);
         }

@@ -90,7 +90,7 @@ public static class Nivel1
 
         var arma = ship.AddComponent<ArmaLeche>();
         arma.spawnPoint = spawn; arma.BalaLeche = leche; arma.BalaChocolatada = choco;
-        arma.cadenciaDisparoLeche = 0.2f; arma.cadenciaDisparoChocolatada = 0.1f; arma.CadenciaDisparo = 0.5f; arma.cambio = 3;
+        arma.cadenciaDisparoLeche = 0.2f; arma.cadenciaDisparoChocolatada = 0.1f; arma.CadenciaDisparo = 0.5f; arma.cadenciaDisparoQueso = 0.2f; arma.cambio = 3;
         arma.trace1 = Child(ship, "trace1").AddComponent<TrailRenderer>();
         arma.trace2 = Child(ship, "trace2").AddComponent<TrailRenderer>();
         arma.MilkTrace = new Material { name = "MilkTrace" }; arma.ChocoTrace = new Material { name = "ChocoTrace" };

@@ -473,8 +473,7 @@ public class ArmaLeche : MonoBehaviour
 
     private void DisparoQueso()
     {
-        // Shares the milk cooldown fields, so cheese and milk shots throttle each other.
-        if (Time.time > tiempoDisparoLeche && municionQueso > 0)
+        if (Time.time > tiempoDisparoQueso && municionQueso > 0)
         {
             municionQueso--;
             audioSource.PlayOneShot(audioQueso);
@@ -483,7 +482,7 @@ public class ArmaLeche : MonoBehaviour
             // The third shot spawns 4 units above the point, making a triangle with the two side
             // shots.
             Instantiate(queso, new Vector3(spawnPoint.transform.position.x, spawnPoint.transform.position.y + 4, spawnPoint.transform.position.z + 5), Quaternion.identity);
-            tiempoDisparoLeche = Time.time + cadenciaDisparoLeche;
+            tiempoDisparoQueso = Time.time + cadenciaDisparoQueso;
             if (selectedammo == 0 && municionQueso <= 0)
             {
                 this.ammotype1 = 1;

@@ -11,9 +11,9 @@ public float laserDuration = 1f;     //  Duración del rayo laser en segundos
  private LineRenderer laserLine;void Start(){laserLine=GetComponent<LineRenderer>();EnemyTeleports(1);}void Update(){this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y, player.transform.position.z + positionz);if(fullteleport){fullteleport=false;EnemyTeleports(2);}}void Idle(){StartCoroutine(IdleTime());}IEnumerator IdleTime(){yield return new WaitForSeconds(2f);EnemyTeleports(2);}void Shoot(){laserLine.SetPosition(0,laserOrigin.position);// Guarda la posición inicial del rayo láser
 // The ray starts at the centre of playercamera's viewport, at depth 0. The line's far end is only
 // set when the raycast hits nothing.
-Vector3 rayOrigin=playercamera.ViewportToWorldPoint(new Vector3(0.5f,0.5f,0f));RaycastHit hit;
+Vector3 rayOrigin=playercamera.ViewportToWorldPoint(new Vector3(0.5f,0.5f,0f));Vector3 direccion=(LaserRecibidor.position-rayOrigin).normalized;RaycastHit hit;
 //Intenta un rayo en la dirección del enemigo
-if(!Physics.Raycast(rayOrigin,(LaserRecibidor.position-rayOrigin).normalized,out hit,gunRange)){laserLine.SetPosition(1,rayOrigin+ (LaserRecibidor.position-rayOrigin).normalized *gunRange);}StartCoroutine(ChargingLaser());StartCoroutine(ShootLaser());StartCoroutine(LaserLazo());}IEnumerator ChargingLaser(){yield return new WaitForSeconds(2f);}IEnumerator ShootLaser(){laserLine.enabled = true;//Mostrar el rayo láser
+if(!Physics.Raycast(rayOrigin,direccion,out hit,gunRange)){laserLine.SetPosition(1,rayOrigin+ direccion *gunRange);}StartCoroutine(ChargingLaser());StartCoroutine(ShootLaser());StartCoroutine(LaserLazo());}IEnumerator ChargingLaser(){yield return new WaitForSeconds(2f);}IEnumerator ShootLaser(){laserLine.enabled = true;//Mostrar el rayo láser
 // ChargingLaser, ShootLaser and LaserLazo start in the same frame and run side by side, so the
 // laser shows at once.
 yield return new WaitForSeconds(laserDuration);//Espera durante la duración del rayo láser

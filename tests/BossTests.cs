@@ -93,12 +93,18 @@ public class BossTests : GameTest
         mov.enabled = cambio.enabled = true;
     }
 
+    /// <summary>A seed whose first Random.Range(0, attacks) is the given attack.</summary>
+    static int SeedFor(int attack, int attacks)
+    {
+        int seed = 0;
+        do Random.InitState(++seed); while (Random.Range(0, attacks) != attack);
+        return seed;
+    }
+
     /// <summary>Seeds Random so that the first pick (5 s into the fight) is the given attack, and runs to it.</summary>
     void Pick(int attack)
     {
-        int seed = 0;
-        do Random.InitState(++seed); while (Random.Range(0, 4) != attack);
-        Random.InitState(seed);
+        Random.InitState(SeedFor(attack, 4));
         Fight();
         Run(5.02f);
         Assert.Equal(attack, cambio.a);
@@ -250,8 +256,7 @@ public class BossTests : GameTest
         Assert.Equal(0, line.widthMultiplier); // the warning line is hidden after the charge
         Assert.Equal(0, Copies("humo")); // the cancelled sneeze puffs no more smoke
 
-        int seed = 0;
-        do Random.InitState(++seed); while (Random.Range(0, 5) != 4);
+        int seed = SeedFor(4, 5); // the charge, which a pick below half can choose
         for (int i = 0; i < 120 && cambio.a != 4; i++) { Random.InitState(seed); Engine.Step(1f / 60); }
         Run(1.9f); // a second charge grows its warning line from the boss again
         Assert.InRange(boss.transform.position.z - line.GetPosition(1).z, 100, 180);

@@ -270,9 +270,8 @@ public class Movement : MonoBehaviour
 
         
     }
-    void EfectoLimite(Vector3 poslimite,int ladoefecto)
+    void EfectoLimite(Vector3 posLimite,int ladoefecto)
     {
-        Vector3 posLimite = poslimite;
         
         // Within 5 units the image fades toward fullColor, otherwise toward transparente, at
         // lerpColor times deltaTime per frame.

@@ -29,7 +29,7 @@ public class VidaEnemy : MonoBehaviour
             }
             Destroy(gameObject);
             int suertevaca = Random.Range(0, CowsPrefab.Length);
-            GameObject VACAQUESO = (GameObject)Instantiate(CowsPrefab[suertevaca], Cowpoint.position, CowsPrefab[suertevaca].transform.rotation);
+            Instantiate(CowsPrefab[suertevaca], Cowpoint.position, CowsPrefab[suertevaca].transform.rotation);
             
         }
     }

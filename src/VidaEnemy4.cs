@@ -30,7 +30,7 @@ public class VidaEnemy4 : MonoBehaviour
         {
             for (int i = 0; i < CowsPrefab.Length; i++)
             {
-                GameObject VACAQUESO = (GameObject)Instantiate(CowsPrefab[i], Cowpoint.position + posVacas[i], CowsPrefab[i].transform.rotation);
+                Instantiate(CowsPrefab[i], Cowpoint.position + posVacas[i], CowsPrefab[i].transform.rotation);
             }
                 Destroy(gameObject);
 

@@ -18,7 +18,7 @@ public class AtaqueFrenzy : MonoBehaviour
     public GameObject frenzy4;
     public Transform naveBoss;
 
-    int a;
+    int siguienteFrenzy;
     public float distancia;
 
     //Disparo
@@ -29,7 +29,7 @@ public class AtaqueFrenzy : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        a = 1;
+        siguienteFrenzy = 1;
     }
 
     // Update is called once per frame
@@ -40,7 +40,7 @@ public class AtaqueFrenzy : MonoBehaviour
         // seconds.
         if (timer > 5 && timer < 30 && Time.time > tiempoDisparo)
         {
-            switch (a)
+            switch (siguienteFrenzy)
             {
                 case 1:
                     // Spawns sit 55 units to the boss's negative x.
@@ -57,9 +57,9 @@ public class AtaqueFrenzy : MonoBehaviour
                     Instantiate(frenzy4, new Vector3(naveBoss.position.x - 55, naveBoss.position.y, naveBoss.position.z), Quaternion.identity);
                     break;
             }
-            // The int overload excludes 5, so after the first shot a is 2 to 4; frenzy is used
-            // only for the opening shot.
-            a = Random.Range(2, 5);
+            // The int overload excludes 5, so after the first shot siguienteFrenzy is 2 to 4; frenzy
+            // is used only for the opening shot.
+            siguienteFrenzy = Random.Range(2, 5);
             tiempoDisparo = Time.time + cadenciaDisparo;
         }
 

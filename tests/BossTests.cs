@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 14: the boss fight, built as the boss scene holds it (placeholder prefabs and clips).</summary>
+/// <summary>The boss fight, built as the boss scene holds it (placeholder prefabs and clips).</summary>
 public class BossTests : GameTest
 {
     GameObject ship, boss, bar, emperor, mirada, alien, toroX;

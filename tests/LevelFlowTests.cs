@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 16, level flow: checkpoints, level ends, the victory, game-over and credits screens, the menu's
+/// <summary>Level flow: checkpoints, level ends, the victory, game-over and credits screens, the menu's
 /// level choice and the loading bar.</summary>
 public class LevelFlowTests : GameTest
 {

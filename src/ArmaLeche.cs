@@ -93,7 +93,7 @@ public class ArmaLeche : MonoBehaviour
 
         audioSource = GetComponent<AudioSource>();
         // Both slots start as milk, which never runs out, so a slot always has something to fire.
-        ammotype1 = 1; // leche to empezar
+        ammotype1 = 1; // leche para empezar
         ammotype2 = 1;
         hud = this.GetComponent<PlayerHUD>();
     }
